@@ -33,6 +33,7 @@ public class MapManager : MonoBehaviour {
 	private void Start () {
 		_instance = this;
 		DontDestroyOnLoad(this.gameObject);
+		StartCoroutine("GeneratePets");
 	}
 	
 	private void Update () {

@@ -1,0 +1,5 @@
+/// <summary>
+/// Camera view that follows its target.
+/// </summary>
+public class Camera2DView : UnityStandardAssets._2D.Camera2DFollow {
+}
