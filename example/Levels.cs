@@ -156,7 +156,7 @@ public static class Levels
 	/// without, diamond and monster spawns.</summary>
 	static void Map(string pName, string pOther)
 	{
-		GameObject tCamera = Obj("Main Camera", null, 0, 0, "MainCamera");
+		GameObject tCamera = Obj("MainCamera", null, 0, 0, "MainCamera");
 		tCamera.AddComponent<Camera>();
 		tCamera.AddComponent<Camera2DFollow>();
 		tCamera.AddComponent<Camera2DView>();

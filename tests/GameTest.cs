@@ -33,6 +33,17 @@ public abstract class GameTest : IDisposable
 		foreach (string tLine in pLines) Game.Run(tLine);
 	}
 
+	/// <summary>What the game prints while the commands run.</summary>
+	protected static string Output(params string[] pLines)
+	{
+		TextWriter tConsole = Console.Out;
+		StringWriter tOutput = new StringWriter();
+		Console.SetOut(tOutput);
+		try { Run(pLines); }
+		finally { Console.SetOut(tConsole); }
+		return tOutput.ToString();
+	}
+
 	protected static T Get<T>(string pPath) { return Engine.Find(pPath, true).GetComponent<T>(); }
 
 	protected static string TextOf(string pPath) { return Get<UnityEngine.UI.Text>(pPath).text; }
