@@ -1,0 +1,60 @@
+using UnityEngine;
+using Xunit;
+
+public class FootballTests : GameTest
+{
+	public FootballTests()
+	{
+		EnterMap("ParanormalMap-1");
+	}
+
+	static Rigidbody2D Ball() { return Get<Rigidbody2D>("/Ball"); }
+
+	[Fact]
+	public void KickFacingLeftOncePerTouch()
+	{
+		Assert.True(IsShown("PanelGameFootStatus"));
+		Assert.Equal("0", TextOf("PanelGameFootStatus/UITextScoreBlue"));
+		Run("send Ball OnTriggerEnter2D Character_alice", "key LeftAlt");
+		Assert.Equal(new Vector2(-2, 10), Ball().velocity);
+		Run("key LeftAlt");
+		Assert.Equal(new Vector2(-2, 10), Ball().velocity);
+	}
+
+	[Fact]
+	public void SecondGoalEntryScoresAndTheBallComesBack()
+	{
+		Run("send Ball OnTriggerEnter2D ColliderRedGoal");
+		Assert.Equal("0", TextOf("PanelGameFootStatus/UITextScoreBlue"));
+		Run("send Ball OnTriggerEnter2D ColliderRedGoal");
+		Assert.Equal("1", TextOf("PanelGameFootStatus/UITextScoreBlue"));
+		Assert.Equal("0", TextOf("PanelGameFootStatus/UITextScoreRed"));
+		Assert.Equal(-8f, Ball().transform.position.y);
+		Assert.True(Ball().isKinematic);
+		Run("wait 5.1");
+		Assert.Equal(GameObject.Find("/BallCenterPoint").transform.position, Ball().transform.position);
+		Assert.False(Ball().isKinematic);
+		Assert.Contains("RPC RPCSetScores on PanelGameFootStatus to carol: 0, 1", Output("join carol"));
+	}
+
+	[Fact]
+	public void OwnershipIsHandedOverAndAskedBack()
+	{
+		Run("join bob", "request bob Ball", "send Ball OnTriggerEnter2D Character_alice", "key LeftAlt");
+		Assert.Equal("bob", Get<PhotonView>("/Ball").owner.name);
+		Assert.Equal(Vector2.zero, Ball().velocity);
+		Assert.Contains("ownership request for Ball from alice to bob", Output("send Ball OnTriggerEnter2D Character_alice"));
+	}
+
+	[Fact]
+	public void StreamWritesPositionThenRotationAndReadsThemBack()
+	{
+		PhotonStream tWriting = new PhotonStream(true);
+		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "OnPhotonSerializeView", tWriting, null);
+		Assert.Equal(new object[] { new Vector3(0, 3, 0), Quaternion.identity }, tWriting.ToArray());
+		PhotonStream tReading = new PhotonStream(false, new object[] { new Vector3(1, 2, 0), Quaternion.identity });
+		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "OnPhotonSerializeView", tReading, null);
+		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "UpdatedNetwork");
+		Assert.Equal(new Vector3(1, 2, 0), Ball().transform.position);
+	}
+}
