@@ -30,6 +30,8 @@ public class MapTests : GameTest
 		EnterMap();
 		string tOutput = Output("join bob", "call ExitToParanormalMap-1 ColliderChangeMap.GoToMap", "wait 1.5");
 		Assert.Equal(0.1f, Get<UnityEngine.UI.Image>("/Canvas/HeaderProgressBar(Clone)/ImageBar").fillAmount, 2);
+		Vector3 tAbove = Camera.main.WorldToScreenPoint(GameObject.Find("/ExitToParanormalMap-1").transform.position) + new Vector3(0, 200);
+		Assert.Equal(tAbove, GameObject.Find("/Canvas/HeaderProgressBar(Clone)").transform.position);
 		tOutput += Output("wait 5");
 		Assert.Contains("RPC RPCUpdateImmediatePosition on Character_alice to bob", tOutput);
 		Assert.Equal("ParanormalMap-1", Application.loadedLevelName);
