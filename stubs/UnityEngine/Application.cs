@@ -48,7 +48,7 @@ namespace UnityEngine
 
 		public static Object Load(string pPath)
 		{
-			if (Engine.prefabs.TryGetValue(pPath, out Func<GameObject> tBuilder)) return new GameObject(pPath, false) { prefab = tBuilder };
+			if (Engine.prefabs.TryGetValue(pPath, out Func<GameObject> tBuilder)) return new GameObject(Path.GetFileName(pPath), false) { prefab = tBuilder };
 			return Load<TextAsset>(pPath) ?? (Object)Load<Sprite>(pPath);
 		}
 

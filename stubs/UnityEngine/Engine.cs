@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		public static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 
@@ -103,10 +104,14 @@ namespace UnityEngine
 		/// missing ones filled. An exception is printed and the caller goes on, as in Unity.</summary>
 		public static object Call(object pTarget, string pMethodName, params object[] pArgs)
 		{
-			MethodInfo[] tMethods = pTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where(m => m.Name == pMethodName).OrderBy(m => m.GetParameters().Length).ToArray();
-			MethodInfo tMethod = tMethods.FirstOrDefault(m => m.GetParameters().Length == pArgs.Length)
-				?? tMethods.LastOrDefault(m => m.GetParameters().Length < pArgs.Length) ?? tMethods.FirstOrDefault();
+			string tKey = pTarget.GetType().FullName + "." + pMethodName + "/" + pArgs.Length;
+			if (!methods.TryGetValue(tKey, out MethodInfo tMethod))
+			{
+				MethodInfo[] tMethods = pTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(m => m.Name == pMethodName).OrderBy(m => m.GetParameters().Length).ToArray();
+				methods[tKey] = tMethod = tMethods.FirstOrDefault(m => m.GetParameters().Length == pArgs.Length)
+					?? tMethods.LastOrDefault(m => m.GetParameters().Length < pArgs.Length) ?? tMethods.FirstOrDefault();
+			}
 			if (tMethod == null) return null;
 			ParameterInfo[] tParameters = tMethod.GetParameters();
 			object[] tArgs = new object[tParameters.Length];
