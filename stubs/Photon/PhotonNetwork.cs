@@ -154,7 +154,6 @@ public static class PhotonNetwork
 	public static bool JoinOrCreateRoom(string pRoomName, RoomOptions pOptions, TypedLobby pLobby)
 	{
 		room = Room(pRoomName);
-		if (room.players.Count == 0) Enqueue("OnCreatedRoom");
 		room.players.Add(player);
 		insideLobby = false;
 		Enqueue("OnJoinedRoom");

@@ -49,7 +49,6 @@ namespace UnityEngine
 			tGameObject.transform.root.gameObject.persistent = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return Engine.AllObjects(false).SelectMany(g => g.components).OfType<T>().ToArray();
@@ -168,8 +167,6 @@ namespace UnityEngine
 			set { localPosition = parent == null ? value : value - parent.position; }
 		}
 		public Transform root { get { return parent == null ? this : parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int pIndex) { return children[pIndex]; }
 
 		public void SetParent(Transform pParent, bool pWorldPositionStays = true)
 		{
@@ -226,7 +223,6 @@ namespace UnityEngine
 			return StartCoroutine((System.Collections.IEnumerator)Engine.Call(this, pMethodName));
 		}
 		public Coroutine StartCoroutine(System.Collections.IEnumerator pRoutine) { return Engine.StartCoroutine(this, pRoutine); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class Coroutine
