@@ -117,7 +117,7 @@ public static class Game
 
 	static void Show(GameObject pObject)
 	{
-		Console.WriteLine(pObject.name + " at " + pObject.transform.position + (pObject.activeInHierarchy ? "" : " (hidden)"));
+		Console.WriteLine(pObject.name + " at " + pObject.transform.position + (EventSystem.current.currentSelectedGameObject == pObject ? " (selected)" : ""));
 		foreach (Component tComponent in pObject.GetComponents<Component>())
 		{
 			Console.WriteLine("  " + tComponent.GetType().Name);

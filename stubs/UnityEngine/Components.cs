@@ -34,6 +34,7 @@ namespace UnityEngine
 	public class Material
 	{
 		public Color color = Color.white;
+		public override string ToString() { return "Material " + color; }
 	}
 
 	public class Renderer : Component
