@@ -114,8 +114,11 @@ public static class Levels
 		}
 		PanelProfil tProfil = Obj("PanelProfil", tCanvas).AddComponent<PanelProfil>();
 		tProfil.colorPickers = new ButtonColorPicker[6];
-		for (int i = 0; i < 6; i++) tProfil.colorPickers[i] = Script<ButtonColorPicker>("ButtonColorPicker" + i, tProfil.transform, i);
-		foreach (ButtonColorPicker tPicker in tProfil.colorPickers) tPicker.gameObject.AddComponent<Button>();
+		for (int i = 0; i < 6; i++)
+		{
+			tProfil.colorPickers[i] = Script<ButtonColorPicker>("ButtonColorPicker" + i, tProfil.transform, i);
+			tProfil.colorPickers[i].gameObject.AddComponent<Button>();
+		}
 		Transform tColorSelect = Script<PanelColorSelect>("PanelColorSelect", tCanvas).transform;
 		string[] tNames = { "Red", "Green", "Blue" };
 		for (int i = 0; i < 3; i++)
