@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName;
-		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game");
+		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "game");
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
 		/// <summary>Destroys the objects that were not kept with DontDestroyOnLoad and builds the level the host registered.</summary>
