@@ -15,6 +15,7 @@ public static class Levels
 		Engine.levels["CountrysideMap"] = Countryside;
 		Engine.levels["ParanormalMap-1"] = Paranormal;
 		Engine.levels["Jail"] = () => Text("Jail", null, "Prison");
+		Engine.levels["ColorPickerDemo"] = ColorPickerDemo;
 		Engine.prefabs["Character"] = Character;
 		Engine.prefabs["HeaderProgressBar"] = () => Image("ImageBar", Script<HeaderProgressBar>("HeaderProgressBar").transform).transform.parent.gameObject;
 		Engine.prefabs["PreviewItem"] = () => Image("PreviewItem", null).AddComponent<PreviewItemScript>().gameObject;
@@ -72,7 +73,12 @@ public static class Levels
 			string n = tField.Name;
 			GameObject tChild = n.StartsWith("UIInputField") ? Obj(n, tScript.transform, 0, tY) : n.Contains("Button") ? Button(n, tScript.transform, 0, tY)
 				: n.StartsWith("UIText") ? Text(n, tScript.transform, "", tY) : n.StartsWith("UIImage") ? Image(n, tScript.transform, tY) : Obj(n, tScript.transform, 0, tY);
-			if (n.StartsWith("UIInputField")) tChild.AddComponent<InputField>().placeholder = Text("Placeholder", tChild.transform).GetComponent<Text>();
+			if (n.StartsWith("UIInputField"))
+			{
+				tChild.AddComponent<InputField>().placeholder = Text("Placeholder", tChild.transform).GetComponent<Text>();
+				Text("Text", tChild.transform);
+				tChild.AddComponent<FixInputFieldCaret>();
+			}
 			if (n.StartsWith("UICheckbox") || n.StartsWith("UIToggle")) tChild.AddComponent<Toggle>();
 			if (n.StartsWith("button")) tChild.AddComponent<AndroidButtonArea>();
 			tField.SetValue(tScript, tChild);
@@ -213,6 +219,14 @@ public static class Levels
 		Obj("BallCenterPoint", null, 0, 3);
 		Obj("ColliderRedGoal", null, -10, 0, "Goal").AddComponent<BoxCollider2D>().isTrigger = true;
 		Obj("ColliderBlueGoal", null, 10, 0, "Goal").AddComponent<BoxCollider2D>().isTrigger = true;
+	}
+
+	/// <summary>The colour-picker asset's demo: its camera, three pickers and the drawer that loads them from the scene.</summary>
+	static void ColorPickerDemo()
+	{
+		Obj("Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().gameObject.AddComponent<DemoGUI_ColorPickerDemo>();
+		foreach (int tOrder in new[] { 1, 3, 2 }) Obj("ColorPicker" + tOrder).AddComponent<ColorPicker>().drawOrder = tOrder;
+		Obj("DrawGUIOrderColorPicker").AddComponent<DrawGUIOrderColorPicker>();
 	}
 
 	static GameObject Character()

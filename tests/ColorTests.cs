@@ -37,24 +37,17 @@ public class ColorTests : GameTest
 	[Fact]
 	public void PickersDrawOnceHighestOrderFirst()
 	{
-		Engine.Reset();
-		foreach (int tOrder in new[] { 1, 3, 2 }) Levels.Obj("Picker" + tOrder).AddComponent<ColorPicker>().drawOrder = tOrder;
-		Levels.Obj("Drawer").AddComponent<DrawGUIOrderColorPicker>();
-		Run("wait 0.02");
-		Assert.Equal("[gui] ColorPicker Picker3\n[gui] ColorPicker Picker2\n[gui] ColorPicker Picker1\n", Output("wait 0.02").Replace("\r", ""));
+		Run("call Application.LoadLevel ColorPickerDemo");
+		Assert.EndsWith("[gui] ColorPicker ColorPicker3\n[gui] ColorPicker ColorPicker2\n[gui] ColorPicker ColorPicker1\n", Output("wait 0.02").Replace("\r", ""));
 	}
 
 	[Fact]
 	public void DemoPrintsItsCreditsAndTheCaretMovesUp()
 	{
-		Engine.Reset();
-		Levels.Obj("Demo").AddComponent<Camera>().gameObject.AddComponent<DemoGUI_ColorPickerDemo>();
-		GameObject tField = Levels.Obj("Field");
-		Levels.Text("Text", tField.transform);
-		tField.AddComponent<FixInputFieldCaret>();
-		string tOutput = Output("wait 0.02");
+		string tOutput = Output("call Application.LoadLevel ColorPickerDemo");
 		Assert.Contains("[gui] Copyright", tOutput);
 		Assert.Contains("[gui] Website", tOutput);
-		Assert.Equal(1.2f, Get<Text>("Field/Text").rectTransform.pivot.y);
+		Game.Start();
+		Assert.Equal(1.2f, Get<Text>("PanelLogin/UIInputFieldUsername/Text").rectTransform.pivot.y);
 	}
 }
