@@ -25,7 +25,7 @@ public static class Levels
 		Engine.prefabs["Monsters/Pets_Bird_01"] = () => Obj("Pets_Bird_01").AddComponent<PhotonView>().gameObject.AddComponent<MonsterControllerScript>().gameObject;
 	}
 
-	public static GameObject Obj(string pName, Transform pParent = null, float pX = 0, float pY = 0, string pTag = "Untagged")
+	static GameObject Obj(string pName, Transform pParent = null, float pX = 0, float pY = 0, string pTag = "Untagged")
 	{
 		GameObject tObject = new GameObject(pName) { tag = pTag };
 		if (pParent != null) tObject.transform.SetParent(pParent);
@@ -39,7 +39,7 @@ public static class Levels
 		return pObject;
 	}
 
-	public static GameObject Text(string pName, Transform pParent, string pText = "", float pY = 0)
+	static GameObject Text(string pName, Transform pParent, string pText = "", float pY = 0)
 	{
 		GameObject tObject = Obj(pName, pParent, 0, pY);
 		tObject.AddComponent<Text>().text = pText;
@@ -63,7 +63,7 @@ public static class Levels
 
 	/// <summary>Adds the script and gives each of its GameObject fields a child named after the field, holding the
 	/// widget that its name tells (input field, button, toggle, text, image, on-screen button), one below the other.</summary>
-	public static T Script<T>(string pName, Transform pParent = null, float pX = 0, float pY = 0) where T : MonoBehaviour
+	static T Script<T>(string pName, Transform pParent = null, float pX = 0, float pY = 0) where T : MonoBehaviour
 	{
 		T tScript = Obj(pName, pParent, pX, pY).AddComponent<T>();
 		float tY = 0;
