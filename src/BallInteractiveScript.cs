@@ -24,13 +24,15 @@ public class BallInteractiveScript : Photon.MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-	
+        m_NetworkPosition = transform.position;
+        m_NetworkRotation = transform.rotation;
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-        // Only the owner moves the ball with physics. Other clients zero its velocity every frame.
+        // Only the owner moves the ball with physics. Other clients zero its velocity every frame and
+        // take the position and rotation the owner sends.
         if(this.GetComponent<PhotonView>().isMine)
         {
             if (this.touchingMyCharacter)
@@ -58,10 +60,11 @@ public class BallInteractiveScript : Photon.MonoBehaviour
         else
         {
             this.GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
+            this.UpdatedNetwork();
         }
 	}
 
-    void OnCollision2DEnter(Collision2D other)
+    void OnCollisionEnter2D(Collision2D other)
     {
         print("OnCollisionEnterOnCollisionEnterOnCollisionEnter!!!");
     }
@@ -195,6 +198,7 @@ public class BallInteractiveScript : Photon.MonoBehaviour
         // Update remote player (smooth this, this looks good, at the cost of some accuracy)
         transform.position = Vector3.Lerp(transform.position, m_NetworkPosition, PhotonNetwork.sendRateOnSerialize / 1f * Time.deltaTime);
         transform.position = m_NetworkPosition;
+        transform.rotation = m_NetworkRotation;
     }
     #endregion
 }

@@ -95,7 +95,7 @@ public class ButtonColorPicker : MonoBehaviour
 
     public void SetInitialColor(Color pColor)
     {
-        pColor.a = 255f;
+        pColor.a = 1f;
         this.UIImage.GetComponent<Image>().color = pColor;
     }
     #endregion

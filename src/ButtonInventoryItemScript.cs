@@ -121,7 +121,7 @@ public class ButtonInventoryItemScript : MonoBehaviour, IPointerDownHandler, IPo
 
                 if (node.Attributes["price"] != null)
 				{
-                    this.price = int.Parse(node.Attributes["gold"].Value);
+                    this.price = int.Parse(node.Attributes["price"].Value);
 				}
 				else
 				{

@@ -157,7 +157,7 @@ public class FriendItemListScript : MonoBehaviour {
 		// The reply is decoded from its hash form before parsing. Only "SUCCESS" alerts; any other
 		// reply is silent.
 		var rootNode = SimpleJSON.JSON.Parse (WWWSecureForm.GetJSONStringFromHashString (postRequest.text));
-		string status = (string)rootNode ["status"];
+		string status = rootNode != null ? (string)rootNode ["status"] : null;
 		if (status == "SUCCESS") {
 			PanelAlert.Alert("Suppression d'ami OK");
 		}

@@ -54,7 +54,7 @@ public class MapElementDynamicDiamond : MonoBehaviour {
 		yield return postRequest;
 		
 		var rootNode = SimpleJSON.JSON.Parse (WWWSecureForm.GetJSONStringFromHashString (postRequest.text));
-		string status = (string)rootNode ["status"];
+		string status = rootNode != null ? (string)rootNode ["status"] : null;
 		if (status == "SUCCESS") {
 			
 		} else {

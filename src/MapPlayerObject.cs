@@ -248,7 +248,7 @@ public class MapPlayerObject : MonoBehaviour {
 		}
 	}
 	
-	void OnCollisionEnter(Collision col) {
+	void OnCollisionEnter2D(Collision2D col) {
 		print("OnCollisionEnter");
 		if(col.gameObject.name == "prop_powerCube") {
 			Destroy(col.gameObject);

@@ -227,13 +227,19 @@ public class PanelLogin : PanelBasic
         PanelUpdateGame.GetInstance().ShowMe();
         ProgressBar progressBar = PanelUpdateGame.GetInstance().GetProgressBarScript();
 
-        WWW www = new WWW("http://www.game-site.example/webrequest/GetLastVersion.php?system=windows");
+        WWW www = new WWW("https://www.game-site.example/webrequest/GetLastVersion.php?system=windows");
         while (!www.isDone)
         {
             progress = "En cours de téléchargement: " + (www.progress * 100f).ToString() + "%...";
             progressBar.SetText(progress);
             progressBar.SetRatio(www.progress);
             yield return null;
+        }
+
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            PanelAlert.Alert("Impossible de télécharger l'installation, téléchargez le jeu manuellement sur www.game-site.example");
+            yield break;
         }
 
         string directory = Path.GetTempPath();
@@ -321,20 +327,24 @@ public class PanelLogin : PanelBasic
     void OnFailedToConnectToPhoton()
     {
         PanelAlert.Alert("Impossible de se connecter au serveur de jeu!");
+        UIButtonConnection.GetComponent<Button>().interactable = true;
     }
     void OnConnectionFail()
     {
         PanelAlert.Alert("Impossible de se connecter au serveur de jeu!");
+        UIButtonConnection.GetComponent<Button>().interactable = true;
     }
 
     void OnPhotonMaxCccuReached()
     {
         PanelAlert.Alert("Le serveur est deja plein, Reessayez plus tard! Ou aidez nous a acheter un serveur plus gros en nous faisant des dons ou en achetant dans la boutique!");
+        UIButtonConnection.GetComponent<Button>().interactable = true;
     }
 
     void OnCustomAuthenticationFailed(string debugMessage)
     {
         print("CustomAuthenticationFailed: " + debugMessage);
+        UIButtonConnection.GetComponent<Button>().interactable = true;
     }
 
     void OnDisconnectedFromPhoton()

@@ -88,7 +88,11 @@ public class PanelRegister : PanelBasic
             print(postRequest.text);
             JSONNode jsonNode = JSON.Parse(WWWSecureForm.GetJSONStringFromHashString(postRequest.text));
 
-            if (jsonNode["messageError"] != null && jsonNode["messageError"] != string.Empty)
+            if (jsonNode == null)
+            {
+                PanelAlert.Alert("Impossible de communiquer avec le serveur (maintenance?). Vérifiez aussi votre connexion internet Wifi/Ethernet/3G!");
+            }
+            else if (jsonNode["messageError"] != null && jsonNode["messageError"] != string.Empty)
             {
                 PanelAlert.Alert(jsonNode["messageError"]);
             }
@@ -96,6 +100,10 @@ public class PanelRegister : PanelBasic
             {
                 PanelAlert.Alert("Tout est parfait! Vous pouvez maintenant vous connecter avec votre nouveau compte!");
             }
+        }
+        else
+        {
+            PanelAlert.Alert("Impossible de communiquer avec le serveur (maintenance?). Vérifiez aussi votre connexion internet Wifi/Ethernet/3G!");
         }
     }
 }

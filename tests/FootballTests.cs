@@ -47,14 +47,18 @@ public class FootballTests : GameTest
 	}
 
 	[Fact]
-	public void StreamWritesPositionThenRotationAndReadsThemBack()
+	public void StreamWritesPositionThenRotationAndTheOtherClientMovesTheBall()
 	{
 		PhotonStream tWriting = new PhotonStream(true);
 		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "OnPhotonSerializeView", tWriting, null);
 		Assert.Equal(new object[] { new Vector3(0, 3, 0), Quaternion.identity }, tWriting.ToArray());
-		PhotonStream tReading = new PhotonStream(false, new object[] { new Vector3(1, 2, 0), Quaternion.identity });
+		Run("join bob", "request bob Ball");
+		Assert.Equal(new Vector3(0, 3, 0), Ball().transform.position);
+		Quaternion tRotation = new Quaternion(0, 0, 0.7071068f, 0.7071068f);
+		PhotonStream tReading = new PhotonStream(false, new object[] { new Vector3(1, 2, 0), tRotation });
 		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "OnPhotonSerializeView", tReading, null);
-		Engine.Call(Ball().GetComponent<BallInteractiveScript>(), "UpdatedNetwork");
+		Run("wait 0.02");
 		Assert.Equal(new Vector3(1, 2, 0), Ball().transform.position);
+		Assert.Equal(tRotation, Ball().transform.rotation);
 	}
 }

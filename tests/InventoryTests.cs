@@ -17,6 +17,7 @@ public class InventoryTests : GameTest
 		Assert.Equal("bomb", Get<Image>("Slot0/Image").sprite.name);
 		Assert.Equal("BOMB_JUMPING", Get<ButtonInventoryItemScript>("Slot0").GetType());
 		Assert.Equal(5, Get<ButtonInventoryItemScript>("Slot0").GetMax());
+		Assert.Equal(20, Get<ButtonInventoryItemScript>("Slot0").GetPrice());
 		Assert.Equal("x3", TextOf("Slot0/ClipQuantity/Text"));
 		Assert.True(BadgeShown("Slot0"));
 		Assert.False(BadgeShown("Slot1"));

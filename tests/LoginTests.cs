@@ -64,6 +64,17 @@ public class LoginTests : GameTest
 		Assert.True(Get<Button>("PanelLogin/UIButtonConnection").interactable);
 	}
 
+	[Theory]
+	[InlineData("OnFailedToConnectToPhoton")]
+	[InlineData("OnCustomAuthenticationFailed")]
+	public void RefusedGameServerLetsTheUserRetry(string pCallback)
+	{
+		Run("type PanelLogin/UIInputFieldUsername alice", "type PanelLogin/UIInputFieldPassword secret", "click PanelLogin/UIButtonConnection");
+		Assert.False(Get<Button>("PanelLogin/UIButtonConnection").interactable);
+		Engine.Call(Get<PanelLogin>("PanelLogin"), pCallback, "refused");
+		Assert.True(Get<Button>("PanelLogin/UIButtonConnection").interactable);
+	}
+
 	[Fact]
 	public void TickedSessionIsRememberedUntilUnticked()
 	{

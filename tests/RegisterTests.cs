@@ -20,6 +20,14 @@ public class RegisterTests : GameTest
 	}
 
 	[Fact]
+	public void UnreachableServerAlerts()
+	{
+		server.Stop();
+		Register("zoe", "pw1", "pw1");
+		Assert.Contains("Impossible de communiquer", TextOf("PanelAlert/TextDescription"));
+	}
+
+	[Fact]
 	public void DifferentConfirmationIsRefused()
 	{
 		Register("zoe", "pw1", "pw2");
