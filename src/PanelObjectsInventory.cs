@@ -20,8 +20,7 @@ public class PanelObjectsInventory : PanelBasic {
 	void Start () {
 		_instance = this;
 		foreach (ButtonInventoryItemScript tSlot in GetComponentsInChildren<ButtonInventoryItemScript>(true)) {
-			ButtonInventoryItemScript tItem = tSlot;
-			tSlot.GetComponent<Button>().onClick.AddListener(() => DropItem(tItem));
+			tSlot.GetComponent<Button>().onClick.AddListener(() => DropItem(tSlot));
 		}
 	}
 
