@@ -165,8 +165,8 @@ public class MapManager : MonoBehaviour {
 		if(isFirstLoading) {
 			// Default map for the first room joined after login.
 			nextMapName = "CountrysideMap";
-			Application.LoadLevel ("Interface");
-			Application.LoadLevel ("InterfaceAndroid");
+			Application.LoadLevelAdditive ("Interface");
+			Application.LoadLevelAdditive ("InterfaceAndroid");
 		}
 
 		else {

@@ -22,6 +22,13 @@ namespace UnityEngine
 			Engine.levels[pName]();
 		}
 
+		/// <summary>Builds the level the host registered beside the objects already there.</summary>
+		public static void LoadLevelAdditive(string pName)
+		{
+			Debug.Log("[level+] " + pName);
+			Engine.levels[pName]();
+		}
+
 		public static void Quit() { Debug.Log("[application] Quit"); }
 		public static void OpenURL(string pUrl) { Debug.Log("[application] OpenURL " + pUrl); }
 	}
