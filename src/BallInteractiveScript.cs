@@ -142,12 +142,12 @@ public class BallInteractiveScript : Photon.MonoBehaviour
 
         yield return new WaitForSeconds(5f);
         this.photonView.RequestOwnership();
-        int tDebug = 0;
-        while(!this.photonView.isMine && tDebug < 20)
+        int tRequests = 0;
+        while(!this.photonView.isMine && tRequests < 20)
         {
             yield return new WaitForSeconds(1);
             this.photonView.RequestOwnership();
-            tDebug = tDebug + 1;
+            tRequests = tRequests + 1;
         }
         
         tPosition = GameObject.Find("/BallCenterPoint").transform.position;

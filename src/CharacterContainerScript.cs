@@ -6,7 +6,7 @@ using UnityEngine;
 public class CharacterContainerScript : Photon.MonoBehaviour {
 
 	#region Attributes
-	public bool m_test;
+	public bool isTalking;
 	public string skin;
 
 	private bool isMine;

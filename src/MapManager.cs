@@ -82,7 +82,7 @@ public class MapManager : MonoBehaviour {
 	}
 	
 	private void TalkTest(CharacterContainerScript characterContainerScript) {
-		characterContainerScript.m_test = PanelChat.Talking();
+		characterContainerScript.isTalking = PanelChat.Talking();
 	}
 	
 	/// <summary>
@@ -301,7 +301,7 @@ public class MapManager : MonoBehaviour {
 	IEnumerator GeneratePets() {
 		while(true) {
 			if (PhotonNetwork.isMasterClient == true) {
-				GameObject tMonster = PhotonNetwork.InstantiateSceneObject("Monsters/Pets_Bird_01", Vector3.zero, Quaternion.identity, 0, null);
+				PhotonNetwork.InstantiateSceneObject("Monsters/Pets_Bird_01", Vector3.zero, Quaternion.identity, 0, null);
 			}
 			yield return new WaitForSeconds(UnityEngine.Random.value * 30);
 		}
