@@ -13,7 +13,7 @@ public class MapElementDynamic : MonoBehaviour {
 		// For quest 2 only: once the item is more than 2 units below the current PNJ, the quest
 		// timer finishes and the item is removed.
 		if (questID == 2) {
-			Vector2 pnjPosition = ((Vector2)QuestManager.GetInstance().currentPNJContainer.gameObject.transform.position);
+			Vector2 pnjPosition = QuestManager.GetInstance().currentPNJContainer.gameObject.transform.position;
 			if (transform.position.y < pnjPosition.y-2) {
 				QuestManager.GetInstance().OnQuestTimerFinished(null,null);
 				if (this != null && gameObject != null) {

@@ -47,9 +47,9 @@ public class MapElementDynamicDiamond : MonoBehaviour {
 		WWWSecureForm form = new WWWSecureForm ("Account.add_diamond");
 		form.AddField ("username", PhotonNetwork.playerName);
 		form.AddField ("id", string.Empty + AccountManager.GetInstance ().user_id);
-		form.AddField ("security_key", string.Empty + (string)AccountManager.GetInstance ().security_key);
+		form.AddField ("security_key", string.Empty + AccountManager.GetInstance ().security_key);
 		form.AddField ("item_key", string.Empty + key);
-		form.AddField ("map_id", string.Empty + (string)AccountManager.GetInstance ().room);
+		form.AddField ("map_id", string.Empty + AccountManager.GetInstance ().room);
 		WWW postRequest = new WWW (Config.GetURL_PHP()+"?hash="+form.GetHash ());
 		yield return postRequest;
 		

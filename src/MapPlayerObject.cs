@@ -164,9 +164,7 @@ public class MapPlayerObject : MonoBehaviour {
 				
 				float tDistance = Vector2.Distance(gameObjectCharacter.transform.position, transform.position);
 				
-				float opposite = -tDistance;
-				
-				Vector2 tVect2 = gameObjectCharacter.transform.position - transform.position;;
+				Vector2 tVect2 = gameObjectCharacter.transform.position - transform.position;
 				Debug.LogWarning("tDistance " + tDistance);
 				
 				// Force falls off with distance and is zero from 15 units: at 5 units (15 - 5) *

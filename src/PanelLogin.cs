@@ -181,7 +181,7 @@ public class PanelLogin : PanelBasic
             AccountManager.GetInstance().user_id = int.Parse(rootNode["user"]["id"]);
             if (rootNode["user"]["sign"] != null)
             {
-                AccountManager.GetInstance().sign = (string)rootNode["user"]["sign"];
+                AccountManager.GetInstance().sign = rootNode["user"]["sign"];
             }
             else
             {
